@@ -12,7 +12,7 @@ public class rate : MonoBehaviour
     void Start()
     {   
         ratePanel.SetActive(true);
-        RateCount = PlayerPrefs.GetInt("RateCount");
+        RateCount = PlayerPrefs.GetInt("pRateCount");
        // Any nonzero RateCount hides the panel for good.
        if (RateCount!=0)
        ratePanel.SetActive(false); 
@@ -38,7 +38,7 @@ public class rate : MonoBehaviour
       AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
       currentActivity.Call("startActivity", intentObject);
       // Saved only after launching, so the panel stays until rateFunc completes.
-      PlayerPrefs.SetInt("RateCount", 1);
+      PlayerPrefs.SetInt("pRateCount", 1);
       ratePanel.SetActive(false);
     }
 }

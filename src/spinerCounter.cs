@@ -14,18 +14,18 @@ public class spinerCounter : MonoBehaviour {
 	}
 
     /// <summary>
-    /// Each tag sends its own slowdown amount, 0.07 or 0.015, to the manager object.
+    /// Each tag sets its own slowdown amount, 0.07 or 0.015, on the manager's shaker.
     /// </summary>
     public void OnCollisionEnter2D(Collision2D other)
     {
         if (other.gameObject.tag == "speedReduc")
         {
-            spinerManager.SendMessage("speedReduc", 0.07f);
+            spinerManager.GetComponent<shaker>().speedReduc = 0.07f;
         }
 
         if (other.gameObject.tag == "spinerSound")
         {
-            spinerManager.SendMessage("speedReduc", 0.015f);
+            spinerManager.GetComponent<shaker>().speedReduc = 0.015f;
         }
     }
 }

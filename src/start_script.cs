@@ -162,7 +162,6 @@ public class start_script : MonoBehaviour {
         }
 
         Debug.Log(encrypter.Encrypt("kDooz"));
-        Debug.Log(encrypter.decrypt("Vn3KizEpft4maaX1B8DKTEHL26hduMjW0goqSE3GAWTFbybIjFaMo8t26USRKz2/MIOjVcsohFt4nSr0WbQZZbadTgjF8bLj"));
 
         moneyAmountText.GetComponent<Text>().text = PlayerPrefs.GetInt("yourMoneyAmount") + " تومان ";
         if( PlayerPrefs.GetInt("yourMoneyAmount") >= 50000)
