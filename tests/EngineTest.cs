@@ -15,6 +15,8 @@ public abstract class EngineTest
         Engine.Reset();
         UnityEngine.Random.InitState(7);
         GameAnalyticsSDK.GameAnalytics.Events.Clear();
+        TapsellPlusSDK.TapsellPlus.Calls.Clear();
+        TapsellPlusSDK.TapsellPlus.NextAnswerError = false;
     }
 
     /// <summary>A scene object with the given components, made inactive when active is false.</summary>
