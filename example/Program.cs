@@ -30,7 +30,7 @@ bool asked = false;
 while (!done)
 {
     Engine.Step();
-    if (level == null || level.manager.winState == 1 || level.manager.javabha.Count == 0) continue;
+    if (level == null || level.manager.foundJavab.Count == level.manager.javabha.Count || level.manager.javabha.Count == 0) continue;
     if (!asked)
     {
         Console.WriteLine($"level {level.manager.level}: find {level.manager.javabha.Count} words; letters: {string.Join(" ", level.tiles.ConvertAll(t => t.harf))}");

@@ -47,7 +47,7 @@ public class Scenes
         s.manager.coinPlus = 25;
         s.manager.gameSounds = new List<AudioClip> { new AudioClip(), new AudioClip() };
         s.manager.backGround = Part<Image>("background").gameObject;
-        s.manager.themeSprit = Sprites(3);
+        s.manager.themeSprit = Sprites(5);
 
         s.lineDrawer = Part<LineRenderer>("lineDrawer").gameObject;
         s.lineDrawer.AddComponent<drawLine>().gManager = gm;

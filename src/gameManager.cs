@@ -34,7 +34,6 @@ public class gameManager : MonoBehaviour {
 	public GameObject trail;	// hideTrailInst
 	public GameObject winPanel;	// its GiftProcses count the reward
 	public float winWait = 4f;
-	public int winState;
 
 	public List<AudioClip> gameSounds = new List<AudioClip>();
 	AudioSource gAudio;
@@ -162,11 +161,6 @@ public class gameManager : MonoBehaviour {
 	/// </summary>
 	public void levelWin(){
 
-		if (winState == 1){
-			return;
-		}
-		winState = 1;
-
 		int reward = 0;
 		if (gameType == 0){
 			reward = coinPlus;
@@ -208,23 +202,15 @@ public class gameManager : MonoBehaviour {
 			}
 		}
 
-		if (gameType == 2){
+		// Record game (2) and money game (3) go on to the next level, keeping the highest reached.
+		if (gameType == 2 || gameType == 3){
 
-			int ch2Level = PlayerPrefs.GetInt("pCh2Level") + 1;
-			PlayerPrefs.SetInt("pCh2Level", ch2Level);
-			if (PlayerPrefs.GetInt("pCh2HighLevel") < ch2Level){
-				PlayerPrefs.SetInt("pCh2HighLevel", ch2Level);
-			}
-			PlayerPrefs.SetInt("pCurrentLevel", level + 1);
-			nextScene = "level_01";
-		}
-
-		if (gameType == 3){
-
-			int ch3Level = PlayerPrefs.GetInt("pCh3Level") + 1;
-			PlayerPrefs.SetInt("pCh3Level", ch3Level);
-			if (PlayerPrefs.GetInt("pmGameLargestLevel") < ch3Level){
-				PlayerPrefs.SetInt("pmGameLargestLevel", ch3Level);
+			string levelKey = gameType == 2 ? "pCh2Level" : "pCh3Level";
+			string highKey = gameType == 2 ? "pCh2HighLevel" : "pmGameLargestLevel";
+			int chLevel = PlayerPrefs.GetInt(levelKey) + 1;
+			PlayerPrefs.SetInt(levelKey, chLevel);
+			if (PlayerPrefs.GetInt(highKey) < chLevel){
+				PlayerPrefs.SetInt(highKey, chLevel);
 			}
 			PlayerPrefs.SetInt("pCurrentLevel", level + 1);
 			nextScene = "level_01";
@@ -306,9 +292,7 @@ public class gameManager : MonoBehaviour {
 
 		PlayerPrefs.SetInt("pThemeNumber", themeNumber);
 
-		if (themeNumber >= 0 && themeNumber < themeSprit.Count){
-			backGround.GetComponent<Image>().sprite = themeSprit[themeNumber];
-		}
+		backGround.GetComponent<Image>().sprite = themeSprit[themeNumber];
 
 	}
 
