@@ -58,7 +58,7 @@ public class drawLineTest : MonoBehaviour
                 liner = Instantiate(linePrefab);
                     print("firstWorked ");
                 posCount++;
-                if (posCount < 1)
+                if (posCount == 1)
                 {
                     liner.GetComponent<drawLineTest>().linePoints.Clear();
                     liner.GetComponent<drawLineTest>().linePoints.Add(mouseWorld);
