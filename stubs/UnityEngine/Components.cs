@@ -28,7 +28,6 @@ namespace UnityEngine
         public void Play(string stateName) => CurrentState = stateName;
         public void Play(string stateName, int layer, float normalizedTime) => CurrentState = stateName;
         public void SetInteger(string name, int value) => Integers[name] = value;
-        public int GetInteger(string name) => Integers.TryGetValue(name, out int v) ? v : 0;
     }
 
     public class LineRenderer : Component
@@ -69,8 +68,6 @@ namespace UnityEngine
         public bool enabled = true;
     }
 
-    public class BoxCollider : Collider { }
-
     public class Collider2D : Behaviour { }
     public class BoxCollider2D : Collider2D { }
     public class CircleCollider2D : Collider2D { }
@@ -92,7 +89,7 @@ namespace UnityEngine
         public float torque;
     }
 
-    public enum TextureFormat { RGB24, RGBA32 }
+    public enum TextureFormat { RGB24 }
 
     public class Texture : Object
     {
@@ -185,7 +182,6 @@ namespace UnityEngine.Events
     {
         readonly List<UnityAction> listeners = new List<UnityAction>();
         public void AddListener(UnityAction call) => listeners.Add(call);
-        public void RemoveAllListeners() => listeners.Clear();
 
         public void Invoke()
         {

@@ -25,7 +25,6 @@ namespace UnityEngine
 
         public static float FrameTime = 0.02f;
         public static float FixedStep = 0.02f;
-        public static double Now => clock;
         public static string ActiveScene { get; private set; } = "";
         public static Action<string> SceneBuilder;
         public static readonly List<string> Errors = new List<string>();
@@ -49,7 +48,6 @@ namespace UnityEngine
             buildDepth = 0;
             clock = fixedClock = 0;
             Time.frameCount = 0;
-            Time.time = 0;
             pendingScene = null;
             ActiveScene = "";
             SceneBuilder = null;
@@ -113,7 +111,6 @@ namespace UnityEngine
         {
             Time.frameCount++;
             clock = Time.frameCount * (double)FrameTime;
-            Time.time = (float)clock;
             Time.deltaTime = FrameTime;
             Input.BeginFrame();
             foreach (var mb in Live())

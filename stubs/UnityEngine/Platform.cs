@@ -11,7 +11,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Console.WriteLine(message);
-        public static void LogWarning(object message) => Console.WriteLine("Warning: " + message);
 
         public static void LogError(object message)
         {
@@ -92,7 +91,6 @@ namespace UnityEngine
         public static int GetInt(string key, int defaultValue = 0) => Store.ints.TryGetValue(key, out var v) ? v : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Store.floats.TryGetValue(key, out var v) ? v : defaultValue;
         public static string GetString(string key, string defaultValue = "") => Store.strings.TryGetValue(key, out var v) ? v : defaultValue;
-        public static bool HasKey(string key) => Store.ints.ContainsKey(key) || Store.floats.ContainsKey(key) || Store.strings.ContainsKey(key);
 
         public static void DeleteAll()
         {
@@ -118,7 +116,7 @@ namespace UnityEngine
         }
     }
 
-    public enum KeyCode { None, Escape, Return, Space, Backspace }
+    public enum KeyCode { None, Escape }
 
     /// <summary>Keys, mouse buttons and position, set by the driver and seen from the next frame.</summary>
     public static class Input
@@ -133,7 +131,6 @@ namespace UnityEngine
         public static void ReleaseMouse(int button) => queued.Add((button, false));
 
         public static bool GetKey(KeyCode key) => held.Contains(key);
-        public static bool GetKeyDown(KeyCode key) => down.Contains(key);
         public static bool GetKeyUp(KeyCode key) => up.Contains(key);
         public static bool GetMouseButton(int button) => held.Contains(button);
         public static bool GetMouseButtonDown(int button) => down.Contains(button);
@@ -322,17 +319,10 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name;
-    }
-
     public static class SceneManager
     {
         /// <summary>At the end of the frame every object not kept by DontDestroyOnLoad goes, and the
         /// driver's Engine.SceneBuilder builds the named scene.</summary>
         public static void LoadScene(string sceneName) => Engine.RequestScene(sceneName);
-
-        public static Scene GetActiveScene() => new Scene { name = Engine.ActiveScene };
     }
 }
