@@ -166,11 +166,7 @@ namespace UnityEngine
 
         internal static void Invoke(object target, MethodInfo m, object[] args)
         {
-            try
-            {
-                var result = m.Invoke(target, args);
-                if (result is IEnumerator e && target is MonoBehaviour mb) StartCoroutine(mb, e);
-            }
+            try { m.Invoke(target, args); }
             catch (TargetInvocationException ex) { LogException(ex.InnerException); }
         }
 
