@@ -190,13 +190,14 @@ public class gameManager : MonoBehaviour {
 
 		if (gameType == 1){
 
-			int levNum = PlayerPrefs.GetInt("pLevNumChalange");
+			// The won level's place in the day's list: the next level's index, and the next button.
+			int levNum = System.Array.IndexOf(PlayerPrefs.GetString("pLevelNumberChalange").Split('-'), level.ToString());
 			PlayerPrefs.SetInt("pLevNumChalange", levNum + 1);
-			if (PlayerPrefs.GetInt("pLastUnlocChallangeLevel") < levNum + 1){
-				PlayerPrefs.SetInt("pLastUnlocChallangeLevel", levNum + 1);
+			if (PlayerPrefs.GetInt("pLastUnlocChallangeLevel") < levNum + 2){
+				PlayerPrefs.SetInt("pLastUnlocChallangeLevel", levNum + 2);
 			}
 
-			if (levNum >= 5){
+			if (levNum == 4){
 				PlayerPrefs.SetInt("pChallangeEnd", 1);
 				PlayerPrefs.SetInt("pChalengEndCount", PlayerPrefs.GetInt("pChalengEndCount") + 1);
 			}

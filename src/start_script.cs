@@ -992,6 +992,7 @@ public class start_script : MonoBehaviour {
         PlayerPrefs.SetString("pLevelNumberChalange", levelNumberString);
 
         PlayerPrefs.SetInt("pLevNumChalange", 0);
+        PlayerPrefs.SetInt("pLastUnlocChallangeLevel", 0);
         PlayerPrefs.SetString("pJCompletListChalleng", "");
         PlayerPrefs.SetString("pJavabHelpListChal", "");
         PlayerPrefs.SetInt("pSimLetStatChal", 0);

@@ -81,21 +81,19 @@ public class LevelTests : EngineTest
             Engine.Run(4.1f);
             Assert.Equal(coins, Pref("pcurrentCoin"));
         }
-        PlayerPrefs.SetInt("pLevNumChalange", 2);
+        // Level 7 is third in the day's list: the next level's index is 3, the next button 4.
+        PlayerPrefs.SetString("pLevelNumberChalange", "150-250-7-650-800-");
         Win(1, 150);
-        Assert.Equal((3, 3, 0), (Pref("pLevNumChalange"), Pref("pLastUnlocChallangeLevel"), Pref("pChallangeEnd")));
-        PlayerPrefs.SetInt("pLevNumChalange", 5);
-        Win(1, 300);
-        Assert.Equal((6, 1, 1), (Pref("pLastUnlocChallangeLevel"), Pref("pChallangeEnd"), Pref("pChalengEndCount")));
+        Assert.Equal((3, 4, 0), (Pref("pLevNumChalange"), Pref("pLastUnlocChallangeLevel"), Pref("pChallangeEnd")));
         PlayerPrefs.SetInt("pCh2Level", 3);
         PlayerPrefs.SetInt("pCh2HighLevel", 2);
-        Win(2, 450);
+        Win(2, 300);
         Assert.Equal((4, 4, 8), (Pref("pCh2Level"), Pref("pCh2HighLevel"), Pref("pCurrentLevel")));
         PlayerPrefs.SetInt("pCh3Level", 1);
         PlayerPrefs.SetInt("pmGameLargestLevel", 5);
-        Win(3, 450);
+        Win(3, 300);
         Assert.Equal((2, 5), (Pref("pCh3Level"), Pref("pmGameLargestLevel")));
-        Assert.Equal(new[] { "LevelManager", "LevelManager", "level_01", "level_01" }, loads);
+        Assert.Equal(new[] { "LevelManager", "level_01", "level_01" }, loads);
         Assert.Empty(Engine.Errors);
     }
 

@@ -106,59 +106,80 @@ public class MenuTests : EngineTest
         Assert.True(b.Exiter.activeSelf);
     }
 
-    [Fact]
-    public void J8_DailyLevelFromLevel20OnceADayPlaysSavedChallengeLevel()
+    static Scenes WonLevel;
+
+    // Wins the level that the last button or start loaded, then waits for the next scene.
+    static void PlayAndWinLoadedLevel(int expectedLevel)
     {
-        PlayerPrefs.SetInt("pLastDayCh", DateTime.Now.Day);
-        PlayerPrefs.SetString("pLevelNumberChalange", "150-250-450-650-800-");
-        PlayerPrefs.SetInt("pChallangeEnd", 1);
+        Engine.Step(2);
+        Assert.Equal((1, expectedLevel), (PlayerPrefs.GetInt(" pGameType"), WonLevel.manager.level));
+        foreach (var w in WonLevel.manager.javabha.ToArray()) WonLevel.Play(w);
+        Engine.Run(4.1f);
+    }
+
+    [Fact]
+    public void J8_DailyChallengeFromLevel20PlaysTheDaysFiveLevelsFromTheMenuThenEnds()
+    {
         PlayerPrefs.SetInt("pgiftLevel", 19);
         var s = Menu();
         s.goToDailyLevel();
         Assert.True(s.dailyMeesage.activeSelf);
         Assert.Equal("چالش روزانه از مرحله 20 آغاز ميشود.", TextOf(s.dailyMeesageText));
-        PlayerPrefs.SetInt("pgiftLevel", 20);
+
+        PlayerPrefs.SetInt("pgiftLevel", 27);
+        var day = PlayerPrefs.GetString("pLevelNumberChalange").Split('-');
+        Engine.SceneBuilder = n => { if (n == "level_01") WonLevel = Scenes.Level(); };
+        for (int i = 0; i < 5; i++)
+        {
+            if (i > 0) s = Menu();
+            s.goToDailyLevel();
+            PlayAndWinLoadedLevel(int.Parse(day[i]));
+        }
+        Assert.Equal((750, 5, 1, 1), (PlayerPrefs.GetInt("pcurrentCoin"), PlayerPrefs.GetInt("pLevNumChalange"),
+            PlayerPrefs.GetInt("pChallangeEnd"), PlayerPrefs.GetInt("pChalengEndCount")));
+        s = Menu();
         s.goToDailyLevel();
         Assert.Equal("روزانه یه بار میتونی تو چالش شرکت کنی", TextOf(s.dailyMeesageText));
-        Engine.Step();
-        Assert.Equal("", Engine.ActiveScene);
-
-        PlayerPrefs.SetInt("pChallangeEnd", 0);
-        PlayerPrefs.SetInt("pLevNumChalange", 2);
-        s.goToDailyLevel();
-        Engine.Step();
-        Assert.Equal(1, PlayerPrefs.GetInt(" pGameType"));
-        Assert.Equal(450, PlayerPrefs.GetInt("pCurrentLevel"));
-        Assert.Equal("level_01", Engine.ActiveScene);
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
-    public void J8_ChallengeButtonsOpenUpToUnlockedAndPlayTheirLevel()
+    public void J8_ChallengeButtonsOpenOneByOneAsTheirLevelsAreWonAndFromTheFirstOnANewDay()
     {
-        PlayerPrefs.SetString("pLevelNumberChalange", "150-250-450-650-800-");
-        PlayerPrefs.SetInt("pLastUnlocChallangeLevel", 3);
-        var b = new dailyChallangeLevel[5];
-        Engine.Build(() =>
+        int[] day = { 150, 250, 450, 650, 800 };
+        PlayerPrefs.SetString("pLevelNumberChalange", string.Join("-", day) + "-");
+        dailyChallangeLevel[] Buttons()
         {
-            for (int i = 0; i < 5; i++)
+            var b = new dailyChallangeLevel[5];
+            Engine.Build(() =>
             {
-                var go = Label();
-                go.GetComponent<Button>().enabled = false;
-                b[i] = go.AddComponent<dailyChallangeLevel>();
-                b[i].levNum = i + 1;
-                b[i].levelText = go;
-                b[i].levNumChalange = ListOf(6, k => 0);
-            }
-        });
-        Engine.Step();
-        Assert.Equal(new[] { true, true, true, false, false }, b.Select(x => x.GetComponent<Button>().enabled));
-        Assert.Equal("4", TextOf(b[3].gameObject));
-        b[2].goToLevel();
-        Engine.Step();
-        Assert.Equal(1, PlayerPrefs.GetInt(" pGameType"));
-        Assert.Equal(450, PlayerPrefs.GetInt("pCurrentLevel"));
-        Assert.Equal(3, PlayerPrefs.GetInt("pLevNumChalange"));
-        Assert.Equal("level_01", Engine.ActiveScene);
+                for (int i = 0; i < 5; i++)
+                {
+                    var go = Label();
+                    go.GetComponent<Button>().enabled = false;
+                    b[i] = go.AddComponent<dailyChallangeLevel>();
+                    b[i].levNum = i + 1;
+                    b[i].levelText = go;
+                    b[i].levNumChalange = ListOf(6, k => 0);
+                }
+            });
+            Engine.Step();
+            return b;
+        }
+        Engine.SceneBuilder = n => { if (n == "level_01") WonLevel = Scenes.Level(); };
+        for (int k = 0; k < 5; k++)
+        {
+            var b = Buttons();
+            Assert.Equal(Enumerable.Range(0, 5).Select(i => i <= k), b.Select(x => x.GetComponent<Button>().enabled));
+            Assert.Equal((k + 1).ToString(), TextOf(b[k].gameObject));
+            b[k].goToLevel();
+            PlayAndWinLoadedLevel(day[k]);
+        }
+        Assert.Equal(1, PlayerPrefs.GetInt("pChallangeEnd"));
+
+        Menu();
+        Assert.Equal(new[] { true, false, false, false, false }, Buttons().Select(x => x.GetComponent<Button>().enabled));
+        Assert.Empty(Engine.Errors);
     }
 
     [Fact]
