@@ -735,6 +735,7 @@ public class start_script : MonoBehaviour {
         }
         else
         {
+            currentGem = PlayerPrefs.GetInt("pCurrentGem");
             if (PlayerPrefs.GetString("lastTimewinMoneyGame3").Length > 2)
             {
                 lastTimeMoneyGift = Convert.ToDateTime(PlayerPrefs.GetString("lastTimewinMoneyGame3"));
@@ -767,7 +768,7 @@ public class start_script : MonoBehaviour {
                 else
                 {
                     dailyMeesage.SetActive(true);
-                    dailyMeesageText.GetComponent<Text>().text = "تا مسابقه بعدی " + DeltaTimeMoneyGift.TotalDays + " روز مانده است. ";
+                    dailyMeesageText.GetComponent<Text>().text = "تا مسابقه بعدی " + Math.Ceiling(5 - DeltaTimeMoneyGift.TotalDays) + " روز مانده است. ";
                 }
             }
             else if (PlayerPrefs.GetString("lastTimewinMoneyGame2").Length > 2)
@@ -802,7 +803,7 @@ public class start_script : MonoBehaviour {
                 else
                 {
                     dailyMeesage.SetActive(true);
-                    dailyMeesageText.GetComponent<Text>().text = "تا مسابقه بعدی " + DeltaTimeMoneyGift.TotalDays + " روز مانده است. ";
+                    dailyMeesageText.GetComponent<Text>().text = "تا مسابقه بعدی " + Math.Ceiling(3 - DeltaTimeMoneyGift.TotalDays) + " روز مانده است. ";
                 }
             }
             else

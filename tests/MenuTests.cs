@@ -215,25 +215,27 @@ public class MenuTests : EngineTest
     [Fact]
     public void J10_MoneyGameFromLevel50For4GemsAfterWaitingDays()
     {
-        PlayerPrefs.SetInt("pCurrentGem", 5);
+        PlayerPrefs.SetInt("pCurrentGem", 3);
         PlayerPrefs.SetInt("pgiftLevel", 49);
         var s = Menu();
         s.goToMoneyGame();
         Assert.Equal("این بازی از مرحله 50 فعال ميشود.", TextOf(s.dailyMeesageText));
         PlayerPrefs.SetInt("pgiftLevel", 50);
-        PlayerPrefs.SetString("lastTimewinMoneyGame3", DateTime.Now.AddDays(-2).ToString());
+        PlayerPrefs.SetString("lastTimewinMoneyGame2", DateTime.Now.AddDays(-1).ToString());
         s.goToMoneyGame();
-        Assert.StartsWith("تا مسابقه بعدی ", TextOf(s.dailyMeesageText));
+        Assert.Equal("تا مسابقه بعدی 2 روز مانده است. ", TextOf(s.dailyMeesageText));
         Engine.Step();
         Assert.Equal("", Engine.ActiveScene);
 
         PlayerPrefs.SetString("lastTimewinMoneyGame3", DateTime.Now.AddDays(-6).ToString());
         s.goToMoneyGame();
-        Assert.Equal(1, PlayerPrefs.GetInt("pCurrentGem"));
-        Assert.Equal("1", TextOf(s.gemText));
-        Assert.Equal(3, PlayerPrefs.GetInt(" pGameType"));
-        s.goToMoneyGame();
         Assert.True(s.shopPanel.activeSelf);
+        // A gem pack bought in the shop during this menu visit.
+        PlayerPrefs.SetInt("pCurrentGem", 13);
+        s.goToMoneyGame();
+        Assert.Equal(9, PlayerPrefs.GetInt("pCurrentGem"));
+        Assert.Equal("9", TextOf(s.gemText));
+        Assert.Equal(3, PlayerPrefs.GetInt(" pGameType"));
         Engine.Step();
         Assert.Equal("level_01", Engine.ActiveScene);
     }
