@@ -53,10 +53,10 @@ public class FreeCoinManager : MonoBehaviour
             }
         }
 
-        PlayerPrefs.GetInt("pJoinTelegramGroup");
-        PlayerPrefs.GetInt("pClickPingPong");
-        PlayerPrefs.GetInt("pClickMahrokh");
-        PlayerPrefs.GetInt("pClickBazarun");
+        telGroupButton.SetActive(PlayerPrefs.GetInt("pJoinTelegramGroup") == 0);
+        pingPongButton.SetActive(PlayerPrefs.GetInt("pClickPingPong") == 0);
+        mahrokhButton.SetActive(PlayerPrefs.GetInt("pClickMahrokh") == 0);
+        bazaraunButton.SetActive(PlayerPrefs.GetInt("pClickBazarun") == 0);
     }
 
     public class AdTextRequest

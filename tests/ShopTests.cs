@@ -316,6 +316,7 @@ public class ShopTests : EngineTest
             f = Add<FreeCoinManager>();
             f.telChanelButton = Obj("telegram", false);
             f.instaPageButton = Obj("insta", false);
+            (f.telGroupButton, f.pingPongButton, f.mahrokhButton, f.bazaraunButton) = (Obj("group"), Obj("pingPong"), Obj("mahrokh"), Obj("bazarun"));
         });
         return f;
     }
@@ -336,10 +337,19 @@ public class ShopTests : EngineTest
         f = FreeCoins();
         Assert.False(f.telChanelButton.activeSelf);
         Assert.True(f.instaPageButton.activeSelf);
+        Assert.True(f.pingPongButton.activeSelf);
+        f.bPingPong();
+        Assert.Equal(50, PlayerPrefs.GetInt("pcurrentCoin"));
+        Assert.Equal("https://cafebazaar.ir/app/com.demoteam.pingpong", Application.OpenedURLs[1]);
         f.bRateMahrokh();
         var intent = Assert.Single(AndroidJavaObject.StartedActivities);
         Assert.Equal(("android.content.Intent.ACTION_EDIT", "https://cafebazaar.ir/app/com.demolabs.kalamedooz"), (intent.Action, intent.Data));
         Assert.Equal(1, PlayerPrefs.GetInt("pRateCount"));
+        Engine.Step();
+
+        f = FreeCoins();
+        Assert.False(f.pingPongButton.activeSelf);
+        Assert.True(f.mahrokhButton.activeSelf);
     }
 
     static giftCodeManager GiftCodes()

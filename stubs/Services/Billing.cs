@@ -1,5 +1,5 @@
 // Stands in for the Cafebazaar in-app billing plugin (namespace Cafebazaar.Billing.Examples): set-up succeeds,
-// purchases are unpaid (cancelled) unless a test calls StoreHandler.MarkNextPurchasePaid() first.
+// purchases are unpaid (cancelled) unless a test calls StoreHandler.MarkNextPurchasePaid() first (Engine.Reset clears it).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -45,6 +45,8 @@ namespace Cafebazaar.Billing.Examples
         List<Purchase> owned; // paid and not yet consumed
 
         public static void MarkNextPurchasePaid() { nextPaid = true; }
+
+        internal static void Clear() { nextPaid = false; }
 
         List<Purchase> Owned { get { return owned ??= new List<Purchase>(); } }
 

@@ -55,6 +55,7 @@ namespace UnityEngine
             Input.Clear();
             Application.Clear();
             AndroidJavaObject.Clear();
+            Cafebazaar.Billing.Examples.StoreHandler.Clear();
             Application.persistentDataPath = persistentDataPath ??
                 Path.Combine(Path.GetTempPath(), "engine-" + Guid.NewGuid().ToString("N"));
             PlayerPrefs.Unload();
