@@ -184,6 +184,10 @@ public class gameManager : MonoBehaviour {
 			if (PlayerPrefs.GetInt("plastLevelOnlocked") < level + 1){
 				PlayerPrefs.SetInt("plastLevelOnlocked", level + 1);
 			}
+			// Type-0 levels are arena 1: the account sends and restores plastLevelOnlockedA1.
+			if (PlayerPrefs.GetInt("plastLevelOnlockedA1") < level + 1){
+				PlayerPrefs.SetInt("plastLevelOnlockedA1", level + 1);
+			}
 			PlayerPrefs.SetInt("pCurrentLevel", level + 1);
 			PlayerPrefs.SetInt("PLevManagerShow", 1);
 		}
@@ -215,6 +219,13 @@ public class gameManager : MonoBehaviour {
 			}
 			PlayerPrefs.SetInt("pCurrentLevel", level + 1);
 			nextScene = "level_01";
+		}
+
+		// A league level: the league score (pLeagueLevel) rises, and leagueLevels goes on from here.
+		if (gameType == 2 && PlayerPrefs.GetInt("pLeagueState") == 1 && PlayerPrefs.GetInt("pStartLeagu") == 1){
+			PlayerPrefs.SetInt("pLeagueLevel", PlayerPrefs.GetInt("pLeagueLevel") + 1);
+			PlayerPrefs.SetInt("pLeagueNextLevel", level + 1);
+			PlayerPrefs.SetInt("pLeagueArenaNum", PlayerPrefs.GetInt("pArenaNum"));
 		}
 
 		winPanel.SetActive(true);

@@ -34,6 +34,19 @@ public abstract class EngineTest
 
     protected static string TextOf(GameObject go) => go.GetComponent<Text>().text;
 
+    /// <summary>Builds the level scene that the game loads next, wins it as the player would and
+    /// waits for the next scene; returns the level's manager.</summary>
+    protected static gameManager WinNextLevel()
+    {
+        Scenes level = null;
+        Engine.SceneBuilder = n => level = Scenes.Level();
+        Engine.Step(2);
+        Engine.SceneBuilder = null;
+        foreach (var w in level.manager.javabha.ToArray()) level.Play(w);
+        Engine.Run(4.1f);
+        return level.manager;
+    }
+
     protected static List<T> ListOf<T>(int count, Func<int, T> make)
     {
         var list = new List<T>();

@@ -106,15 +106,10 @@ public class MenuTests : EngineTest
         Assert.True(b.Exiter.activeSelf);
     }
 
-    static Scenes WonLevel;
-
-    // Wins the level that the last button or start loaded, then waits for the next scene.
-    static void PlayAndWinLoadedLevel(int expectedLevel)
+    static void WinChallengeLevel(int expectedLevel)
     {
-        Engine.Step(2);
-        Assert.Equal((1, expectedLevel), (PlayerPrefs.GetInt(" pGameType"), WonLevel.manager.level));
-        foreach (var w in WonLevel.manager.javabha.ToArray()) WonLevel.Play(w);
-        Engine.Run(4.1f);
+        Assert.Equal(expectedLevel, WinNextLevel().level);
+        Assert.Equal(1, PlayerPrefs.GetInt(" pGameType"));
     }
 
     [Fact]
@@ -128,12 +123,11 @@ public class MenuTests : EngineTest
 
         PlayerPrefs.SetInt("pgiftLevel", 27);
         var day = PlayerPrefs.GetString("pLevelNumberChalange").Split('-');
-        Engine.SceneBuilder = n => { if (n == "level_01") WonLevel = Scenes.Level(); };
         for (int i = 0; i < 5; i++)
         {
             if (i > 0) s = Menu();
             s.goToDailyLevel();
-            PlayAndWinLoadedLevel(int.Parse(day[i]));
+            WinChallengeLevel(int.Parse(day[i]));
         }
         Assert.Equal((750, 5, 1, 1), (PlayerPrefs.GetInt("pcurrentCoin"), PlayerPrefs.GetInt("pLevNumChalange"),
             PlayerPrefs.GetInt("pChallangeEnd"), PlayerPrefs.GetInt("pChalengEndCount")));
@@ -166,14 +160,13 @@ public class MenuTests : EngineTest
             Engine.Step();
             return b;
         }
-        Engine.SceneBuilder = n => { if (n == "level_01") WonLevel = Scenes.Level(); };
         for (int k = 0; k < 5; k++)
         {
             var b = Buttons();
             Assert.Equal(Enumerable.Range(0, 5).Select(i => i <= k), b.Select(x => x.GetComponent<Button>().enabled));
             Assert.Equal((k + 1).ToString(), TextOf(b[k].gameObject));
             b[k].goToLevel();
-            PlayAndWinLoadedLevel(day[k]);
+            WinChallengeLevel(day[k]);
         }
         Assert.Equal(1, PlayerPrefs.GetInt("pChallangeEnd"));
 

@@ -41,14 +41,25 @@ public class OnlineTests : EngineTest, IDisposable
                 typeof(L).GetField(f).SetValue(l, Obj(f, false, typeof(Text), typeof(Image), typeof(Button)));
             foreach (var f in "usernameInput passwordInput emailInput mobileNumber logeUsernameInput LogePasswordInput giftInput".Split(' '))
                 typeof(L).GetField(f).SetValue(l, Add<InputField>(f));
-            l.pfRankItem = Engine.Asset(Obj("row"));
-            l.pfLeagueRankItem = Engine.Asset(Obj("leagueRow"));
+            l.pfRankItem = Row("row");
+            l.pfLeagueRankItem = Row("leagueRow");
             l.pop = Engine.Asset(Obj("pop"));
             l.challengDates = new List<string> { "", "", "" };
             l.levelCount = new List<int> { 40 };
         });
         return l;
     }
+
+    // A leaderboard row prefab with its three labels: rank, user name, score.
+    static GameObject Row(string name)
+    {
+        var row = Obj(name);
+        for (int i = 0; i < 3; i++) Obj("label" + i, true, typeof(Text)).transform.SetParent(row.transform, false);
+        return Engine.Asset(row);
+    }
+
+    static string[] RowTexts(GameObject content, int row) =>
+        Array.ConvertAll(content.transform.GetChild(row).gameObject.GetComponentsInChildren<Text>(), t => t.text);
 
     // A player "ann" who logged in before, with enough levels passed that Start loads the player file.
     static void LoggedIn(int levels)
@@ -60,10 +71,13 @@ public class OnlineTests : EngineTest, IDisposable
     [Fact]
     public void J23_RegisterLogsInSendsProgressAndAnotherDeviceGetsItBackThenLogsOut()
     {
-        PlayerPrefs.SetInt("pscore", 120);
+        PlayerPrefs.SetInt("pscore", 95);
         PlayerPrefs.SetInt("pcurrentCoin", 500);
-        PlayerPrefs.SetInt("plastLevelOnlockedA1", 12);
         PlayerPrefs.SetInt("plastLevelOnlockedA2", 3);
+        PlayerPrefs.SetInt(" pGameType", 0);
+        PlayerPrefs.SetInt("pCurrentLevel", 11);
+        UnityEngine.SceneManagement.SceneManager.LoadScene("level_01");
+        WinNextLevel();
         var l = Build();
         Engine.Step();
         l.usernameInput.text = "ann";
@@ -90,7 +104,7 @@ public class OnlineTests : EngineTest, IDisposable
         Assert.Equal("LevelManager", Engine.ActiveScene);
         Assert.Equal(120, Pref("pscore"));
         Assert.Equal(650, Pref("pcurrentCoin"));
-        Assert.Equal(12, Pref("plastLevelOnlocked"));
+        Assert.Equal((12, 12), (Pref("plastLevelOnlocked"), Pref("pgiftLevel")));
         Assert.Equal(3, Pref("plastLevelOnlockedA2"));
         Assert.True(FileLoggedIn);
 
@@ -154,6 +168,8 @@ public class OnlineTests : EngineTest, IDisposable
         Assert.Equal(new[] { "bob", "ann", "cy" }, l.playersList.ConvertAll(p => p.userName));
         Assert.Equal(300, l.playersList[1].score);
         Assert.Equal(3, l.content.transform.childCount);
+        Assert.Equal(new[] { "1", "bob", "500" }, RowTexts(l.content, 0));
+        Assert.Equal(new[] { "2", "ann", "300" }, RowTexts(l.content, 1));
 
         l.leagueChekerFunc();
         Engine.Step(3);
@@ -162,6 +178,18 @@ public class OnlineTests : EngineTest, IDisposable
         Assert.Equal(1, server.Scores["topLeague"]["ann"]);
         Assert.Equal(2, l.contentLeage.transform.childCount);
         Assert.Equal(2, l.currentRank);
+        Assert.Equal(new[] { "2", "ann", "1" }, RowTexts(l.contentLeage, 1));
+
+        // A won league level raises the league score, and the next league level goes on from it.
+        int first = Pref("pCurrentLevel");
+        l.leagueLevels();
+        Assert.Equal(first, WinNextLevel().level);
+        Assert.Equal(2, Pref(" pGameType"));
+        l = Build();
+        Engine.Step(3);
+        l.onSendLeaderboard(4);
+        Engine.Step();
+        Assert.Equal(2, server.Scores["topLeague"]["ann"]);
 
         server.LeagueInfo.league_state = 2; // the league is over: the rank's reward is offered
         l.onGetLeagueInfo();
@@ -169,7 +197,7 @@ public class OnlineTests : EngineTest, IDisposable
         Engine.Step(2);
         Assert.True(l.rewardButton.activeSelf);
         l.rewardGet();
-        Assert.Equal(50 + 600 / 6, Pref("pcurrentCoin"));
+        Assert.Equal(50 + 150 + 600 / 6 * 2, Pref("pcurrentCoin"));
         Assert.Equal(1, Pref("pRewardGet"));
         Assert.Equal(1, Pref("pSecondInLeague"));
         Assert.False(l.rewardButton.activeSelf);
@@ -180,7 +208,7 @@ public class OnlineTests : EngineTest, IDisposable
         l.leagueLevels();
         Engine.Step();
         Assert.Equal("level_01", Engine.ActiveScene);
-        Assert.Equal(2, Pref(" pGameType"));
+        Assert.Equal((2, first + 1), (Pref(" pGameType"), Pref("pCurrentLevel")));
         Assert.Empty(Engine.Errors);
     }
 

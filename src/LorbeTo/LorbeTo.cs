@@ -1104,6 +1104,10 @@ namespace LorbeTo
                     playersList.Add(new TopPlayers(parsed[i]["userId"], (i + 1), Convert.ToInt32((string)parsed[i]["leaderValue"])));
                     GameObject x = Instantiate(prefabRank);
                     x.transform.SetParent(contentParent.transform, true);
+                    Text[] rowTexts = x.GetComponentsInChildren<Text>();
+                    rowTexts[0].text = playersList[i].rank.ToString();
+                    rowTexts[1].text = playersList[i].userName;
+                    rowTexts[2].text = playersList[i].score.ToString();
 
 
                 }
@@ -1506,7 +1510,7 @@ namespace LorbeTo
             PlayerPrefs.SetInt("plastLevelOnlockedA1", yourInt);
             PlayerPrefs.SetInt("pCurrentLevel", yourInt);
             PlayerPrefs.SetInt("plastLevelOnlocked", yourInt);
-            PlayerPrefs.SetInt("pgiftLevelA1", yourInt);
+            PlayerPrefs.SetInt("pgiftLevel", yourInt);
             if (yourInt == 0)
             {
                 messageBox.SetActive(true);

@@ -78,6 +78,11 @@ namespace UnityEngine
 
         public Component GetComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 
+        /// <summary>This object's and its active children's, depth first.</summary>
+        public T[] GetComponentsInChildren<T>() =>
+            components.Where(c => c is T && !c.destroyed).Cast<T>()
+                .Concat(transform.children.Where(t => t.gameObject.activeSelf).SelectMany(t => t.gameObject.GetComponentsInChildren<T>())).ToArray();
+
         public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type type)
