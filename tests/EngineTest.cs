@@ -42,9 +42,14 @@ public abstract class EngineTest
         Engine.SceneBuilder = n => level = Scenes.Level();
         Engine.Step(2);
         Engine.SceneBuilder = null;
-        foreach (var w in level.manager.javabha.ToArray()) level.Play(w);
+        WinAll(level);
         Engine.Run(4.1f);
         return level.manager;
+    }
+
+    protected static void WinAll(Scenes s)
+    {
+        foreach (var w in s.manager.javabha.ToArray()) s.Play(w);
     }
 
     protected static List<T> ListOf<T>(int count, Func<int, T> make)

@@ -17,11 +17,6 @@ public class LevelTests : EngineTest
         return s;
     }
 
-    static void WinAll(Scenes s)
-    {
-        foreach (var w in s.manager.javabha.ToArray()) s.Play(w);
-    }
-
     static int Pref(string key) => PlayerPrefs.GetInt(key);
 
     static void StepWhile(Func<bool> go)
