@@ -250,7 +250,6 @@ public class start_script : MonoBehaviour {
             shakerPanel.SetActive(true);
             shakerButton.GetComponent<Button>().enabled = true;
             shakerButton.GetComponent<Image>().color = Color.white;
-            chekGift();
         }
 
         if (PlayerPrefs.GetInt("pVersionCode47") == 0)
@@ -322,19 +321,16 @@ public class start_script : MonoBehaviour {
         {
             giftMessageText.GetComponent<Text>().text = "نوبت بعد ساعت 8";
             giftNextTime = 8;
-            setDateDaily();
         }
         if (lastHour >= 8 && lastHour < 16)
         {
             giftMessageText.GetComponent<Text>().text = "نوبت بعد ساعت 16";
             giftNextTime = 16;
-            setDateDaily();
         }
         if (lastHour >= 16)
         {
             giftMessageText.GetComponent<Text>().text = "نوبت بعد ساعت 24";
             giftNextTime = 24;
-            setDateDaily();
         }
 
 
@@ -957,7 +953,7 @@ public class start_script : MonoBehaviour {
             fail = true;
         }
 
-        if (fail)
+        if (fail || launchIntent == null)
         {
             Application.OpenURL("https://google.com");
         }

@@ -55,6 +55,7 @@ public class MenuTests : EngineTest
         int[] lo = { 150, 250, 450, 650, 800, 895 };
         for (int i = 0; i < 5; i++) Assert.InRange(int.Parse(ch[i]), lo[i], lo[i + 1] - 1);
         Assert.True(s.shakerPanel.activeSelf);
+        Assert.True(s.giftButton.GetComponent<Button>().enabled);
         Assert.True(s.levManager.activeSelf);
         Assert.Contains("requestNativeBanner:YOUR_NATIVE_ICON_ZONE_ID", TapsellPlus.Calls);
         Assert.NotNull(s.shopObj.nativeAdButton.GetComponent<RawImage>().texture);
@@ -67,21 +68,22 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J4_SameDayGiftHourTextFollowsSavedHour()
+    public void J4_SameDayGiftOpensAtTheHourAfterTheSavedOneAndTheCheckKeepsTheSavedTime()
     {
-        start_script s = null;
         foreach (int h in new[] { 3, 12, 20 })
         {
             Engine.Reset();
             PlayerPrefs.SetInt("pLastDay", DateTime.Now.Day);
             PlayerPrefs.SetInt("pLastHour", h);
-            s = Menu();
-            // A gift hour already reached (giftNextTime) is checked again from the current hour.
-            int x = Math.Max(h, DateTime.Now.Hour);
-            Assert.Equal("نوبت بعد ساعت " + (x < 8 ? 8 : x < 16 ? 16 : 24), TextOf(s.giftMessageText));
+            PlayerPrefs.SetInt("pDailyGiftCount", 1);
+            var s = Menu();
+            int next = h < 8 ? 8 : h < 16 ? 16 : 24;
+            bool open = DateTime.Now.Hour >= next;
+            Assert.Equal(open ? " شانستو امتحان کن! " : "نوبت بعد ساعت " + next, TextOf(s.giftMessageText));
+            Assert.Equal(open, s.giftButton.GetComponent<Button>().enabled);
+            Assert.Equal(open, s.shakerPanel.activeSelf);
+            Assert.Equal((h, 1), (PlayerPrefs.GetInt("pLastHour"), PlayerPrefs.GetInt("pDailyGiftCount")));
         }
-        Assert.False(s.shakerPanel.activeSelf);
-        Assert.False(s.giftButton.GetComponent<Button>().enabled);
     }
 
     [Fact]
@@ -255,9 +257,9 @@ public class MenuTests : EngineTest
         Assert.Contains("\n6037991234\n", encrypter.decrypt(body));
         Assert.Equal(0, PlayerPrefs.GetInt("yourMoneyAmount"));
 
-        s.luncheOtherApp();
-        Assert.Single(AndroidJavaObject.StartedActivities);
-        Assert.Single(Application.OpenedURLs);
+        s.luncheOtherApp(); // the other app is not installed: its page opens instead
+        Assert.Empty(AndroidJavaObject.StartedActivities);
+        Assert.Equal("https://google.com", Application.OpenedURLs[1]);
     }
 
     [Fact]

@@ -244,7 +244,7 @@ namespace UnityEngine
     }
 
     /// <summary>The phone's Java bridge: calls are recorded and printed; an intent keeps its action,
-    /// type, data and extras.</summary>
+    /// type, data and extras. No other app is installed, so a package's launch intent is null.</summary>
     public class AndroidJavaObject : IDisposable
     {
         public static readonly List<string> Calls = new List<string>();
@@ -277,6 +277,7 @@ namespace UnityEngine
                 case "setType": Type = (string)args[0]; return (T)(object)this;
                 case "setData": Data = (args[0] as AndroidJavaObject)?.Data; return (T)(object)this;
                 case "putExtra": Extras[(string)args[0]] = args[1]; return (T)(object)this;
+                case "getLaunchIntentForPackage": return default;
             }
             return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(className + "." + method) : default;
         }
