@@ -159,6 +159,9 @@ public class OnlineTests : EngineTest, IDisposable
         var l = Build();
         Engine.Step(3); // Start: the player file is loaded, the league info asked
         Assert.Equal("5 روز تا اتمام لیگ", TextOf(l.timerText));
+        l.gameObject.SetActive(false); // the menu is shown again: the total is counted anew
+        l.gameObject.SetActive(true);
+        Assert.Equal(80, Pref("pTotalLevel"));
         l.onLBPanelActive();
         Assert.True(l.leaderBoardPanel.activeSelf);
         Assert.Equal("ann", TextOf(l.userIdText));
@@ -170,6 +173,9 @@ public class OnlineTests : EngineTest, IDisposable
         Assert.Equal(3, l.content.transform.childCount);
         Assert.Equal(new[] { "1", "bob", "500" }, RowTexts(l.content, 0));
         Assert.Equal(new[] { "2", "ann", "300" }, RowTexts(l.content, 1));
+        l.onGetTopPlayers(1); // the tab opened again shows the rows once
+        Engine.Step(2);
+        Assert.Equal(3, l.content.transform.childCount);
 
         l.leagueChekerFunc();
         Engine.Step(3);

@@ -474,7 +474,7 @@ namespace LorbeTo
             PlayerPrefs.SetInt("pUserLevel", totalLevel);
 
             //###  totalLevelOnlocked
-            totalLevelOnlocked = totalLevelOnlocked + PlayerPrefs.GetInt("plastLevelOnlockedA1");
+            totalLevelOnlocked = PlayerPrefs.GetInt("plastLevelOnlockedA1");
             totalLevelOnlocked = totalLevelOnlocked + PlayerPrefs.GetInt("plastLevelOnlockedA2");
             totalLevelOnlocked = totalLevelOnlocked + PlayerPrefs.GetInt("plastLevelOnlockedA3");
             totalLevelOnlocked = totalLevelOnlocked + PlayerPrefs.GetInt("plastLevelOnlockedA4");
@@ -1098,7 +1098,10 @@ namespace LorbeTo
 
                 var parsed = JSON.Parse(w.text);
 
-
+                foreach (Transform oldRow in contentParent.transform)
+                {
+                    Destroy(oldRow.gameObject);
+                }
                 for (int i = 0; i < parsed.Count; i++)
                 {
                     playersList.Add(new TopPlayers(parsed[i]["userId"], (i + 1), Convert.ToInt32((string)parsed[i]["leaderValue"])));
