@@ -149,6 +149,7 @@ public class FreeCoinManager : MonoBehaviour
 
     public void bRateMahrokh()
     {
+        PlayerPrefs.SetInt("pRateCount", 1);
         AndroidJavaClass intentClass =
             new AndroidJavaClass("android.content.Intent");
         AndroidJavaObject intentObject =
@@ -165,7 +166,6 @@ public class FreeCoinManager : MonoBehaviour
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
         currentActivity.Call("startActivity", intentObject);
-        PlayerPrefs.SetInt("pRateCount", 1);
     }
 
     public void addcoin(int coinPlus)

@@ -577,6 +577,7 @@ public class InAppStore : MonoBehaviour, IBillingListener
     public void rateKDooz()
     {
         var uri = "";
+        PlayerPrefs.SetInt("pRateCount", 1);
         if (PlayerPrefs.GetInt("pStore") == 2)
         {
             uri = "myket://comment?id=[com.Velmetro.kalamedooz]";
@@ -600,7 +601,6 @@ public class InAppStore : MonoBehaviour, IBillingListener
                 new AndroidJavaClass("com.unity3d.player.UnityPlayer").GetStatic<AndroidJavaObject>("currentActivity");
             currentActivity.Call("startActivity", intentObject);
         }
-        PlayerPrefs.SetInt("pRateCount", 1);
     }
 
     public void telegramChannel()

@@ -26,8 +26,11 @@ public class rate : MonoBehaviour
 
     public void rateFunc()
     {
-        // The store page is opened both through OpenURL and through an ACTION_EDIT intent.
+        // The store page is opened both through OpenURL and through an ACTION_EDIT intent. The rating
+        // is saved first, since a phone with no app for that intent throws from startActivity.
         Application.OpenURL("https://cafebazaar.ir/app/com.daldevex.mahrokh");
+        PlayerPrefs.SetInt("pRateCount", 1);
+        ratePanel.SetActive(false);
         AndroidJavaClass intentClass = new AndroidJavaClass("android.content.Intent");
       AndroidJavaObject intentObject = new AndroidJavaObject("android.content.Intent");
       intentObject.Call<AndroidJavaObject>("setAction", intentClass.GetStatic<string>("ACTION_EDIT"));
@@ -37,8 +40,5 @@ public class rate : MonoBehaviour
       AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
       AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
       currentActivity.Call("startActivity", intentObject);
-      // Saved only after launching, so the panel stays until rateFunc completes.
-      PlayerPrefs.SetInt("pRateCount", 1);
-      ratePanel.SetActive(false);
     }
 }
