@@ -146,8 +146,8 @@ public class eventGameManager : MonoBehaviour
                     eventMaxLevel = CheshmakLib.ConfigGetInt("eventMaxLevel", 0);
                     eventName = CheshmakLib.ConfigGetString("eventName", "");
                     eventDescript = CheshmakLib.ConfigGetString("eventDescript", "");
-                    eventStrTime = Convert.ToDateTime(CheshmakLib.ConfigGetString("eventStrTime", ""));
-                    eventEndTime = Convert.ToDateTime(CheshmakLib.ConfigGetString("eventEndTime", ""));
+                    DateTime.TryParse(CheshmakLib.ConfigGetString("eventStrTime", ""), out eventStrTime);
+                    DateTime.TryParse(CheshmakLib.ConfigGetString("eventEndTime", ""), out eventEndTime);
                     if (eventState == 1 && PlayerPrefs.GetInt(" pGameType") == 0)
                     {
                         eventIcon.SetActive(true);
@@ -350,8 +350,6 @@ public class eventGameManager : MonoBehaviour
                     gManager.soundManager(1);
                     PlayerPrefs.SetInt("pcurrentCoin", currentCoin);
                 }
-
-                shopManager.rateKDooz();
 
                 break;
         }

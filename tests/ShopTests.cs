@@ -454,11 +454,11 @@ public class ShopTests : EngineTest
     {
         var end = DateTime.Now.Date.AddDays(3);
         CheshmakMe.CheshmakLib.ConfigPath = Path.Combine(Application.persistentDataPath, "remote.cfg");
-        File.WriteAllLines(CheshmakMe.CheshmakLib.ConfigPath, new[] {
+        var config = new[] {
             "eventNumber=3", "eventState=1", "eventEntryType=1", "eventEntryAmount=4", "eventRewardAmount=500", "eventMaxLevel=30",
             "eventName=جام", "eventStrTime=2026-01-01 00:00:00", "eventEndTime=" + end.ToString("yyyy-MM-dd HH:mm:ss"),
             "messageNumber=2", "messageReward=10", "messageHeader=سلام", "messageLink=https://example.org/news",
-            "offerState=1", "offerPrice=49000", "offerCoin=700", "offerItem=8", "offerGem=6" });
+            "offerState=1", "offerPrice=49000", "offerCoin=700", "offerItem=8", "offerGem=6" };
         Set(("pgiftLevel", 20), ("pLastMessageNumber", 1), ("pStore", 2));
         var shop = Store();
         Scenes level = null;
@@ -474,7 +474,10 @@ public class ShopTests : EngineTest
             foreach (var f in typeof(eventGameManager).GetFields().Where(f => f.FieldType == typeof(GameObject) && f.GetValue(e) == null))
                 f.SetValue(e, Label(f.Name));
         });
-        Engine.Run(0.6f);
+        Engine.Run(0.6f); // the remote config has not loaded yet: the checks go on
+        Assert.False(e.eventIcon.activeSelf);
+        File.WriteAllLines(CheshmakMe.CheshmakLib.ConfigPath, config);
+        Engine.Run(1f);
         Assert.True(e.eventIcon.activeSelf && e.messagePanel.activeSelf && e.offerIcon.activeSelf);
         Assert.False(e.lineParent.activeSelf);
         Assert.Equal(("جام", "30 مرحله ", "500 سکه ", "ورودی 4 الماس "), (TextOf(e.eventNameText), TextOf(e.eventLevelCountText),
@@ -495,8 +498,7 @@ public class ShopTests : EngineTest
         Assert.True(e.lineParent.activeSelf && e.shopPanel.activeSelf && e.eventPanel.activeSelf && e.offerPack.activeSelf);
         Assert.Equal((30, "   30"), (PlayerPrefs.GetInt("pcurrentCoin"), TextOf(e.coinText)));
         Assert.Equal(3, level.manager.GetComponent<AudioSource>().PlayedOneShots.Count);
-        Assert.Equal(new[] { "https://myket.ir/app/com.Velmetro.kalamedooz", "https://example.org/news",
-            "https://myket.ir/app/com.Velmetro.kalamedooz" }, Application.OpenedURLs);
+        Assert.Equal(new[] { "https://myket.ir/app/com.Velmetro.kalamedooz", "https://example.org/news" }, Application.OpenedURLs);
         Engine.Run(0.6f);
         Assert.Single(AndroidJavaObject.StartedActivities);
         Assert.Empty(Engine.Errors);
