@@ -91,6 +91,7 @@ public class NativeScreenshotShare : MonoBehaviour
 
             // show share activity
             currentActivity.Call("startActivity", jChooser);
+            isFocus = false;
 
            
         } 

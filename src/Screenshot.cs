@@ -28,6 +28,7 @@ public class Screenshot : MonoBehaviour
 
     // save the screenshot to the persistent data path
     byte[] dataToSave = screenTexture.EncodeToPNG();
+    Destroy(screenTexture);
     // The name has one-second resolution, so two shares within the same second write to the same
     // file.
     string destination =  Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -45,7 +46,7 @@ public class Screenshot : MonoBehaviour
     intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
     intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), shareMessage);
     intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), shareSubject);
-    intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+    intentObject.Call<AndroidJavaObject>("setType", "image/png");
     AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
     AndroidJavaObject currentActivity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
     // Starts the send intent directly, without a chooser title.

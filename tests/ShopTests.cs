@@ -514,7 +514,7 @@ public class ShopTests : EngineTest
         var file = Assert.Single(Directory.GetFiles(Application.persistentDataPath, "*.png"));
         Assert.Equal(new byte[] { 137, 80, 78, 71 }, File.ReadAllBytes(file).Take(4));
         var intent = Assert.Single(AndroidJavaObject.StartedActivities);
-        Assert.Equal(("android.content.Intent.ACTION_SEND", "image/jpeg"), (intent.Action, intent.Type));
+        Assert.Equal(("android.content.Intent.ACTION_SEND", "image/png"), (intent.Action, intent.Type));
         Assert.Equal("file://" + file, ((AndroidJavaObject)intent.Extras["android.content.Intent.EXTRA_STREAM"]).Data);
     }
 
