@@ -30,8 +30,7 @@ public class Loader : MonoBehaviour
         {
           timer =0;  
         }    
-        // No branch covers 1.0 to 1.25 s or anything at or beyond 2 s, so the label keeps its
-        // previous text there.
+        // No branch covers anything at or beyond 2 s, so the label keeps its previous text there.
         if (timer<0.25)
         {
           doter = "" ; 
@@ -52,20 +51,25 @@ public class Loader : MonoBehaviour
           doter = "..." ; 
           loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
         }    
-        else if (timer>=1.25 && timer < 1.5)
+        else if (timer>=1 && timer < 1.25)
         {
           doter = "...." ; 
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+        }    
+        else if (timer>=1.25 && timer < 1.5)
+        {
+          doter = "....." ; 
           loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
         }     
         else if (timer>=1.5 && timer < 1.75)
         {
-          doter = "....." ; 
+          doter = "......" ; 
           loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
         }    
 
         else if (timer>=1.75 && timer < 2)
         {
-          doter = "....." ; 
+          doter = "......." ; 
           loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
         }    
 

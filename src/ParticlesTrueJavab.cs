@@ -31,7 +31,7 @@ public class ParticlesTrueJavab : MonoBehaviour
                    {
                        for (int i = 0; i < 3; i++)
                     {
-                        GameObject  z = Instantiate(stars,transform.position +new Vector3(Random.Range(-2.5f,2.5f),Random.Range(0,1),0), Quaternion.identity);
+                        GameObject  z = Instantiate(stars,transform.position +new Vector3(Random.Range(-2.5f,2.5f),Random.Range(0f,1f),0), Quaternion.identity);
                         z.transform.parent = transform;
                         // These values are written to the prefab, so each one affects the next
                         // star spawned, not z.

@@ -93,9 +93,9 @@ public class bookResize : MonoBehaviour {
 					rewardButton.GetComponent<Button> ().enabled = true;
 					rewardButton.GetComponent<Image> ().color = Color.white;
 					
-					// 0 means no request yet. RequestVideo sets 1 before calling, so this
-					// per-frame check requests only once. An error sets 2, which this check never
-					// retries.
+					// 0 means no request yet for this fill of the book. RequestVideo sets 1 before
+					// calling, so this per-frame check requests only once. An error sets 2, which is
+					// not retried until the reward is claimed.
 					if (reqVidState == 0) {
 						RequestVideo ();
 					}
@@ -229,6 +229,7 @@ public class bookResize : MonoBehaviour {
 		RewardPop ();
 
 		counter = 0;
+		reqVidState = 0;
 
 		// Rereads the balance from PlayerPrefs, since other scripts change it. With rewardAmount
 		// 25 and type 2, 50 coins are added and logged as a source.

@@ -34,7 +34,6 @@ public class instMover : MonoBehaviour {
 		float step = timer/5;
 		if(jTarget){
 		transform.position = Vector3.Lerp(transform.position , jTarget.transform.position  , step);
-		}
 		
 		
 		float dist = Vector3.Distance( transform.position , jTarget.transform.position );
@@ -52,6 +51,7 @@ public class instMover : MonoBehaviour {
 				jTarget.SetActive(true);
 			}
 			
+		}
 		}
 
 		
