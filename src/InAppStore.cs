@@ -555,7 +555,7 @@ public class InAppStore : MonoBehaviour, IBillingListener
     }
     public void AddCoin(int value)
     {
-        coin = (int)PlayerPrefs.GetInt("pcurrentCoin");
+        coin = PlayerPrefs.GetInt("pcurrentCoin");
         PlayerPrefs.SetInt("pcurrentCoin", coin + value);
         StartCoroutine(animateCoinsText(coin, value));
     }

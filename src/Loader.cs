@@ -34,43 +34,43 @@ public class Loader : MonoBehaviour
         if (timer<0.25)
         {
           doter = "" ; 
-          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter;
         }    
         else if (timer>=0.25 && timer < 0.5)
         {
           doter = "." ; 
-          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter;
         }   
         else if (timer>=0.5 && timer < 0.75)
         {
           doter = ".." ; 
-          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter;
         }    
         else if (timer>=0.75 && timer < 1)
         {
           doter = "..." ; 
-          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter;
         }    
         else if (timer>=1 && timer < 1.25)
         {
           doter = "...." ; 
-          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter;
         }    
         else if (timer>=1.25 && timer < 1.5)
         {
           doter = "....." ; 
-          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter;
         }     
         else if (timer>=1.5 && timer < 1.75)
         {
           doter = "......" ; 
-          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter;
         }    
 
         else if (timer>=1.75 && timer < 2)
         {
           doter = "......." ; 
-          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter.ToString();
+          loadText.GetComponent<Text>().text =  "در حال بار گذاری "+doter;
         }    
 
     }

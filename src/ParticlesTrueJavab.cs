@@ -37,7 +37,7 @@ public class ParticlesTrueJavab : MonoBehaviour
                         // star spawned, not z.
                         stars.GetComponent<ConstantForce2D>().force = new Vector2(Random.Range(-2,2),Random.Range(0,2));
                         stars.GetComponent<ConstantForce2D>().torque = Random.Range(-185,190);
-                        stars.GetComponent<Rigidbody2D>().gravityScale =(float)Random.Range(2,5);
+                        stars.GetComponent<Rigidbody2D>().gravityScale =Random.Range(2,5);
                         
                         timer+=0.1f;
                         }

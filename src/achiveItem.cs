@@ -365,7 +365,7 @@ public class achiveItem : MonoBehaviour
         // happen before this lookup.
         GameObject typoParent = GameObject.Find("typoParent");
         Vector3 pos = typoParent.transform.localPosition + new Vector3(0, 100, 0);
-        GameObject popObject = (GameObject)Instantiate(this.pop, typoParent.transform.position, Quaternion.identity);
+        GameObject popObject = Instantiate(this.pop, typoParent.transform.position, Quaternion.identity);
         popObject.transform.SetParent(typoParent.transform);
         // The pop copy removes itself after 3 seconds.
         Destroy(popObject, 3f);

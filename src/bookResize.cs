@@ -54,7 +54,7 @@ public class bookResize : MonoBehaviour {
 
 	void Start () {
 
-		CCMusic = GetComponent<AudioSource>() as AudioSource;
+		CCMusic = GetComponent<AudioSource>();
 		CCMusic.clip = coinCounterMusic;
 
 		// Restores the saved count so the slider and label persist across scenes. The label reads
@@ -111,10 +111,10 @@ public class bookResize : MonoBehaviour {
 					fCount = 0.1f;
 					if (timer > fCount) {
 						for (int i = 0; i < 1; i++) {
-							GameObject starIn = (GameObject)Instantiate (starPref, scoreSourc.position + new Vector3 (Random.Range (-0.2f, 0.2f), Random.Range (-0.2f, 0.2f), -1), Quaternion.identity);
+							GameObject starIn = Instantiate (starPref, scoreSourc.position + new Vector3 (Random.Range (-0.2f, 0.2f), Random.Range (-0.2f, 0.2f), -1), Quaternion.identity);
 							starIn.transform.parent = this.transform;
 
-							GameObject starIn2 = (GameObject)Instantiate (coinPref, coinSourc.position + new Vector3 (Random.Range (-0.2f, 0.2f), Random.Range (-0.2f, 0.2f), -1), Quaternion.identity);
+							GameObject starIn2 = Instantiate (coinPref, coinSourc.position + new Vector3 (Random.Range (-0.2f, 0.2f), Random.Range (-0.2f, 0.2f), -1), Quaternion.identity);
 							starIn2.transform.parent = this.transform;
 						}
 						timer = 0;
@@ -262,7 +262,7 @@ public class bookResize : MonoBehaviour {
 
 	public void RewardPop(){
 		GameObject coinParent = coinParentPop;
-		GameObject winpopIn = (GameObject)Instantiate (winPopPrefab, coinParent.transform.position, Quaternion.identity);
+		GameObject winpopIn = Instantiate (winPopPrefab, coinParent.transform.position, Quaternion.identity);
 		winpopIn.transform.localScale = new Vector3 (0.007f, 0.007f, 0.007f);
 		winpopIn.transform.SetParent (coinParent.transform);
 		winpopIn.transform.localPosition = new Vector3 (0, 0, -1);

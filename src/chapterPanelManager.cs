@@ -72,7 +72,7 @@ public class chapterPanelManager : MonoBehaviour {
 	public void createLevels(){
 		chapterText2.GetComponent<Text> ().text = "فصل "+ chapterNumber;
 		for (int i = levelStart; i < levelStart+maxLev; i++) {
-			GameObject lvlButInst = (GameObject)Instantiate(levelPrefab);
+			GameObject lvlButInst = Instantiate(levelPrefab);
 			lvlButInst.transform.SetParent (parentLevels.transform, true);
 			lvlButInst.name = "level_" + (i+1);
 			lvlButInst.GetComponent<levelButton> ().levelNumber = (i + 1);

@@ -28,7 +28,7 @@ public class coinStarInst : MonoBehaviour {
 					scoreText.GetComponent<textAnimat>().stat=1;
 				}
 				for (int i = 0; i < 1; i++) {
-					GameObject starIn = (GameObject)Instantiate (starPref, transform.position + new Vector3 (Random.Range (-0.2f, 0.2f), Random.Range (-0.2f, 0.2f), -1), Quaternion.identity);
+					GameObject starIn = Instantiate (starPref, transform.position + new Vector3 (Random.Range (-0.2f, 0.2f), Random.Range (-0.2f, 0.2f), -1), Quaternion.identity);
 					starIn.transform.parent = this.transform;
 				}
 				timer = 0;

@@ -32,7 +32,7 @@ public class customizeManager : MonoBehaviour {
 	public AudioClip coinCounterMusic;
 
 	void Start () {
-		CCMusic = GetComponent<AudioSource> () as AudioSource;
+		CCMusic = GetComponent<AudioSource> ();
 		CCMusic.clip = coinCounterMusic;
 
 		currentCoin = PlayerPrefs.GetInt ("pcurrentCoin");
@@ -203,7 +203,7 @@ public class customizeManager : MonoBehaviour {
 	public void RewardPop(){
 		CCMusic.Play ();
 		GameObject coinParent =coinParentPop;
-		GameObject winpopIn = (GameObject)Instantiate (winPopPrefab, coinParent.transform.position, Quaternion.identity);
+		GameObject winpopIn = Instantiate (winPopPrefab, coinParent.transform.position, Quaternion.identity);
 		winpopIn.transform.localScale = new Vector3 (0.007f, 0.007f, 0.007f);
 		winpopIn.transform.SetParent (coinParent.transform);
 		winpopIn.transform.localPosition = new Vector3 (0, 0, -1);

@@ -101,7 +101,7 @@ public class eventGameManager : MonoBehaviour
         fDate = Convert.ToDateTime(fDateStr);
         StartCoroutine(GetEventData());
         StartCoroutine(GetMessageData());
-        StartCoroutine((GetOfferData()));
+        StartCoroutine(GetOfferData());
     }
 
     // Update is called once per frame
@@ -113,7 +113,7 @@ public class eventGameManager : MonoBehaviour
 
             if (deltaTime.TotalSeconds > 0)
             {
-                string fTimer = String.Format("{0:D2}:{1:D2}:{2:D2}", (int)deltaTime.TotalHours, (int)deltaTime.Minutes, (int)deltaTime.Seconds);
+                string fTimer = String.Format("{0:D2}:{1:D2}:{2:D2}", (int)deltaTime.TotalHours, deltaTime.Minutes, deltaTime.Seconds);
                 eventTimerText.GetComponent<Text>().text = fTimer;
             }
             else

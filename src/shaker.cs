@@ -296,7 +296,7 @@ public class shaker : MonoBehaviour {
 
             }
             Vector3 temP = centerObj.transform.position ;
-			GameObject pops = Instantiate(pop, temP, Quaternion.identity) as GameObject;
+			GameObject pops = Instantiate(pop, temP, Quaternion.identity);
 			// The pop effect is removed after 2.5 seconds.
 			Destroy(pops, 2.5f);
             RequestVideo();

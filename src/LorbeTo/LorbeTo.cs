@@ -748,7 +748,7 @@ namespace LorbeTo
         public void rewardGet()
         {
 
-            GameObject popObj = (GameObject)Instantiate(pop, parenterLeagueReward.transform.position, Quaternion.identity);
+            GameObject popObj = Instantiate(pop, parenterLeagueReward.transform.position, Quaternion.identity);
             popObj.transform.SetParent(parenterLeagueReward.transform);
             Destroy(popObj, 3f);
 
@@ -772,8 +772,8 @@ namespace LorbeTo
             freeHelpCount = freeHelpCount + hFreeCount;
             refreshHelpCount = refreshHelpCount + hRefreshCount;
 
-            rCoinText.GetComponent<Text>().text = ((coinCount)).ToString();
-            rScoreText.GetComponent<Text>().text = ((coinCount)).ToString();
+            rCoinText.GetComponent<Text>().text = coinCount.ToString();
+            rScoreText.GetComponent<Text>().text = coinCount.ToString();
             rFHText.GetComponent<Text>().text = hFreeCount.ToString();
             rRHText.GetComponent<Text>().text = hRefreshCount.ToString();
 
