@@ -229,12 +229,9 @@ public class GiftProcses : MonoBehaviour {
 	
 		public void RewardPop(){
 		
-				GameObject pPanel = parenPop;
-		
-		
-				GameObject parenW = Instantiate(winPrefab , pPanel.transform.position , Quaternion.identity);
+				GameObject parenW = Instantiate(winPrefab , parenPop.transform.position , Quaternion.identity);
 				parenW.transform.localScale = new Vector3(0.007f,0.007f,0.007f);
-				parenW.transform.SetParent(pPanel.transform);
+				parenW.transform.SetParent(parenPop.transform);
 				parenW.transform.localPosition = new Vector3( 0 , 0 , -1);
 				// The pop-up removes itself after 2.5 s.
 				Destroy(parenW , 2.5f);

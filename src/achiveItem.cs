@@ -364,7 +364,6 @@ public class achiveItem : MonoBehaviour
         // This needs an active object named typoParent in the scene. Both prefs writes above
         // happen before this lookup.
         GameObject typoParent = GameObject.Find("typoParent");
-        Vector3 pos = typoParent.transform.localPosition + new Vector3(0, 100, 0);
         GameObject popObject = Instantiate(this.pop, typoParent.transform.position, Quaternion.identity);
         popObject.transform.SetParent(typoParent.transform);
         // The pop copy removes itself after 3 seconds.

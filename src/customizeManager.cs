@@ -202,10 +202,9 @@ public class customizeManager : MonoBehaviour {
 	/// </summary>
 	public void RewardPop(){
 		CCMusic.Play ();
-		GameObject coinParent =coinParentPop;
-		GameObject winpopIn = Instantiate (winPopPrefab, coinParent.transform.position, Quaternion.identity);
+		GameObject winpopIn = Instantiate (winPopPrefab, coinParentPop.transform.position, Quaternion.identity);
 		winpopIn.transform.localScale = new Vector3 (0.007f, 0.007f, 0.007f);
-		winpopIn.transform.SetParent (coinParent.transform);
+		winpopIn.transform.SetParent (coinParentPop.transform);
 		winpopIn.transform.localPosition = new Vector3 (0, 0, -1);
 		Destroy (winpopIn, 2.5f);
 	}

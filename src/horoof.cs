@@ -673,8 +673,7 @@ public void TouchDown()
 						selectPhase = 1;
 						
 						
-						string animClip = "letter_rot_01";;
-						playAnimClip(animClip);
+						playAnimClip("letter_rot_01");
 						
 						
 						touchSelect();
@@ -719,8 +718,7 @@ public void TouchDown()
 						
 						
 						
-					string animClip = "letter_rot_01";;
-					playAnimClip(animClip);
+					playAnimClip("letter_rot_01");
 				
 						touchSelect();
 			

@@ -295,8 +295,7 @@ public class shaker : MonoBehaviour {
                 textDaily.GetComponent<Text>().text = giftAmount.ToString() + " الماس " ;
 
             }
-            Vector3 temP = centerObj.transform.position ;
-			GameObject pops = Instantiate(pop, temP, Quaternion.identity);
+			GameObject pops = Instantiate(pop, centerObj.transform.position, Quaternion.identity);
 			// The pop effect is removed after 2.5 seconds.
 			Destroy(pops, 2.5f);
             RequestVideo();

@@ -252,11 +252,6 @@ public class start_script : MonoBehaviour {
             shakerButton.GetComponent<Image>().color = Color.white;
         }
 
-        if (PlayerPrefs.GetInt("pVersionCode47") == 0)
-        {
-            int m = PlayerPrefs.GetInt("pgiftLevel");
-        }
-
         if (PlayerPrefs.GetInt("PLevManagerShow") == 1)
         {
             levManager.SetActive(true);
