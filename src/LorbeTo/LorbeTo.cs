@@ -310,7 +310,7 @@ namespace LorbeTo
                                         if (giftsCount == (chars.Length - 1))
                                         {
 
-                                            string btm = c.message;
+                                            string giftMessage = c.message;
                                             giftIndexList = giftIndexList + giftCodeIndex + "-";
                                             PlayerPrefs.SetString("pGiftIndexList", giftIndexList);
                                             print(giftIndexList);
@@ -337,10 +337,10 @@ namespace LorbeTo
                                             }
                                             else
                                             {
-                                                giftText.GetComponent<Text>().text = btm;
+                                                giftText.GetComponent<Text>().text = giftMessage;
                                             }
 
-                                            print("OK" + btm + "  Code: " + tokenCoin + "  rhelp: " + tokenHelpType1 + "  fhelp: " + tokenHelpType2);
+                                            print("OK" + giftMessage + "  Code: " + tokenCoin + "  rhelp: " + tokenHelpType1 + "  fhelp: " + tokenHelpType2);
 
 
                                         }
@@ -353,7 +353,7 @@ namespace LorbeTo
                                     }
                                     else
                                     {
-                                        string btm = c.message;
+                                        string giftMessage = c.message;
                                         giftIndexList = giftIndexList + giftCodeIndex + "-";
                                         PlayerPrefs.SetString("pGiftIndexList", giftIndexList);
                                         print(giftIndexList);
@@ -380,10 +380,10 @@ namespace LorbeTo
                                         }
                                         else
                                         {
-                                            giftText.GetComponent<Text>().text = btm;
+                                            giftText.GetComponent<Text>().text = giftMessage;
                                         }
 
-                                        print("OK" + btm + "  Code: " + tokenCoin + "  rhelp: " + tokenHelpType1 + "  fhelp: " + tokenHelpType2);
+                                        print("OK" + giftMessage + "  Code: " + tokenCoin + "  rhelp: " + tokenHelpType1 + "  fhelp: " + tokenHelpType2);
                                     }
                                 }
                                 else
@@ -1503,18 +1503,18 @@ namespace LorbeTo
             string[] rCoinData = reqCoinData.Split('-');
             string[] oData = otherData.Split('-');
 
-            int yourInt = 0;
-            int.TryParse(lLevelData[0], out yourInt);
+            int value = 0;
+            int.TryParse(lLevelData[0], out value);
 
 
 
             //################################################
             //=======================================
-            PlayerPrefs.SetInt("plastLevelOnlockedA1", yourInt);
-            PlayerPrefs.SetInt("pCurrentLevel", yourInt);
-            PlayerPrefs.SetInt("plastLevelOnlocked", yourInt);
-            PlayerPrefs.SetInt("pgiftLevel", yourInt);
-            if (yourInt == 0)
+            PlayerPrefs.SetInt("plastLevelOnlockedA1", value);
+            PlayerPrefs.SetInt("pCurrentLevel", value);
+            PlayerPrefs.SetInt("plastLevelOnlocked", value);
+            PlayerPrefs.SetInt("pgiftLevel", value);
+            if (value == 0)
             {
                 messageBox.SetActive(true);
                 messageTextObject.GetComponent<Text>().text = "به علت تغییر غیر مجاز در دیتای بازی ماهرخ، بازی شما به تنظیمات اولیه برمیگردد. از شما خواهشمندیم زین پس سعی در هک کردن بازی ماهرخ نداشته باشید. ";
@@ -1527,151 +1527,151 @@ namespace LorbeTo
             {
 
                 //===============
-                int.TryParse(lLevelData[1], out yourInt);
-                PlayerPrefs.SetInt("plastLevelOnlockedA2", yourInt);
-                PlayerPrefs.SetInt("pgiftLevelA2", yourInt);
-                if (yourInt > 0)
+                int.TryParse(lLevelData[1], out value);
+                PlayerPrefs.SetInt("plastLevelOnlockedA2", value);
+                PlayerPrefs.SetInt("pgiftLevelA2", value);
+                if (value > 0)
                 {
                     PlayerPrefs.SetInt("pArenaTwoActiv", 1);
                 }
                 //===============
-                int.TryParse(lLevelData[2], out yourInt);
-                PlayerPrefs.SetInt("plastLevelOnlockedA3", yourInt);
-                PlayerPrefs.SetInt("pgiftLevelA3", yourInt);
-                if (yourInt > 0)
+                int.TryParse(lLevelData[2], out value);
+                PlayerPrefs.SetInt("plastLevelOnlockedA3", value);
+                PlayerPrefs.SetInt("pgiftLevelA3", value);
+                if (value > 0)
                 {
                     PlayerPrefs.SetInt("pArenaThreeActiv", 1);
                 }
                 //===============
-                int.TryParse(lLevelData[3], out yourInt);
-                PlayerPrefs.SetInt("plastLevelOnlockedA4", yourInt);
-                PlayerPrefs.SetInt("pgiftLevelA4", yourInt);
-                if (yourInt > 0)
+                int.TryParse(lLevelData[3], out value);
+                PlayerPrefs.SetInt("plastLevelOnlockedA4", value);
+                PlayerPrefs.SetInt("pgiftLevelA4", value);
+                if (value > 0)
                 {
                     PlayerPrefs.SetInt("pArenaFourActiv", 1);
                 }
                 //===============
-                int.TryParse(lLevelData[4], out yourInt);
-                PlayerPrefs.SetInt("plastLevelOnlockedA5", yourInt);
-                PlayerPrefs.SetInt("pgiftLevelA5", yourInt);
-                if (yourInt > 0)
+                int.TryParse(lLevelData[4], out value);
+                PlayerPrefs.SetInt("plastLevelOnlockedA5", value);
+                PlayerPrefs.SetInt("pgiftLevelA5", value);
+                if (value > 0)
                 {
                     PlayerPrefs.SetInt("pArenaFiveActiv", 1);
                 }
                 //===============
-                int.TryParse(lLevelData[5], out yourInt);
-                PlayerPrefs.SetInt("plastLevelOnlockedA6", yourInt);
-                PlayerPrefs.SetInt("pgiftLevelA6", yourInt);
-                if (yourInt > 0)
+                int.TryParse(lLevelData[5], out value);
+                PlayerPrefs.SetInt("plastLevelOnlockedA6", value);
+                PlayerPrefs.SetInt("pgiftLevelA6", value);
+                if (value > 0)
                 {
                     PlayerPrefs.SetInt("pArenaSixActiv", 1);
                 }
                 //===============
-                int.TryParse(lLevelData[6], out yourInt);
-                PlayerPrefs.SetInt("plastLevelOnlockedA7", yourInt);
-                PlayerPrefs.SetInt("pgiftLevelA7", yourInt);
-                if (yourInt > 0)
+                int.TryParse(lLevelData[6], out value);
+                PlayerPrefs.SetInt("plastLevelOnlockedA7", value);
+                PlayerPrefs.SetInt("pgiftLevelA7", value);
+                if (value > 0)
                 {
                     PlayerPrefs.SetInt("pArenaSevenActiv", 1);
                 }
 
                 //==========main
                 //===============
-                int.TryParse(mainT[0], out yourInt);
-                PlayerPrefs.SetInt("pscore", yourInt);
+                int.TryParse(mainT[0], out value);
+                PlayerPrefs.SetInt("pscore", value);
                 //===============
-                int.TryParse(mainT[1], out yourInt);
-                PlayerPrefs.SetInt("pcurrentCoin", yourInt);
+                int.TryParse(mainT[1], out value);
+                PlayerPrefs.SetInt("pcurrentCoin", value);
 
                 //===============
-                int.TryParse(mainT[2], out yourInt);
-                PlayerPrefs.SetInt("pHSumCount", yourInt);
+                int.TryParse(mainT[2], out value);
+                PlayerPrefs.SetInt("pHSumCount", value);
 
                 //===============
-                int.TryParse(mainT[3], out yourInt);
-                PlayerPrefs.SetInt("pHMistakCount", yourInt);
+                int.TryParse(mainT[3], out value);
+                PlayerPrefs.SetInt("pHMistakCount", value);
 
 
                 //coin
                 //===============
-                int.TryParse(rCoinData[0], out yourInt);
-                PlayerPrefs.SetInt("pSumDorostCount", yourInt);
+                int.TryParse(rCoinData[0], out value);
+                PlayerPrefs.SetInt("pSumDorostCount", value);
 
                 //===============
-                int.TryParse(rCoinData[1], out yourInt);
-                PlayerPrefs.SetInt("pOneDorostCount", yourInt);
+                int.TryParse(rCoinData[1], out value);
+                PlayerPrefs.SetInt("pOneDorostCount", value);
 
                 //===============
-                int.TryParse(rCoinData[2], out yourInt);
-                PlayerPrefs.SetInt("pFreeDorostCount", yourInt);
+                int.TryParse(rCoinData[2], out value);
+                PlayerPrefs.SetInt("pFreeDorostCount", value);
 
                 //===============
-                int.TryParse(rCoinData[3], out yourInt);
-                PlayerPrefs.SetInt("pVideoDorostCount", yourInt);
+                int.TryParse(rCoinData[3], out value);
+                PlayerPrefs.SetInt("pVideoDorostCount", value);
 
                 //===============
-                int.TryParse(rCoinData[4], out yourInt);
-                PlayerPrefs.SetInt("pQalatCount", yourInt);
+                int.TryParse(rCoinData[4], out value);
+                PlayerPrefs.SetInt("pQalatCount", value);
 
 
                 //=============================
                 //other
                 //league
                 //===============
-                int.TryParse(oData[0], out yourInt);
-                PlayerPrefs.SetInt("pFirstInLeague", yourInt);
+                int.TryParse(oData[0], out value);
+                PlayerPrefs.SetInt("pFirstInLeague", value);
 
                 //==============
-                int.TryParse(oData[1], out yourInt);
-                PlayerPrefs.SetInt("pSecondInLeague", yourInt);
+                int.TryParse(oData[1], out value);
+                PlayerPrefs.SetInt("pSecondInLeague", value);
 
                 //===============
-                int.TryParse(oData[2], out yourInt);
-                PlayerPrefs.SetInt("pThirdInLeague", yourInt);
+                int.TryParse(oData[2], out value);
+                PlayerPrefs.SetInt("pThirdInLeague", value);
 
                 //===============
-                int.TryParse(oData[3], out yourInt);
-                PlayerPrefs.SetInt("pFourInLeague", yourInt);
+                int.TryParse(oData[3], out value);
+                PlayerPrefs.SetInt("pFourInLeague", value);
 
                 //===============
-                int.TryParse(oData[4], out yourInt);
-                PlayerPrefs.SetInt("pFiveInLeague", yourInt);
+                int.TryParse(oData[4], out value);
+                PlayerPrefs.SetInt("pFiveInLeague", value);
 
                 //===============
-                int.TryParse(oData[5], out yourInt);
-                PlayerPrefs.SetInt("pChalengEndCount", yourInt);
+                int.TryParse(oData[5], out value);
+                PlayerPrefs.SetInt("pChalengEndCount", value);
 
                 //===============
-                int.TryParse(oData[6], out yourInt);
-                PlayerPrefs.SetInt("pBuyCount", yourInt);
+                int.TryParse(oData[6], out value);
+                PlayerPrefs.SetInt("pBuyCount", value);
 
                 //===============
-                int.TryParse(oData[7], out yourInt);
-                PlayerPrefs.SetInt("pInviteCount", yourInt);
+                int.TryParse(oData[7], out value);
+                PlayerPrefs.SetInt("pInviteCount", value);
 
                 //===============
-                int.TryParse(oData[8], out yourInt);
-                PlayerPrefs.SetInt("pShopOpenCount", yourInt);
+                int.TryParse(oData[8], out value);
+                PlayerPrefs.SetInt("pShopOpenCount", value);
 
                 //===============
-                int.TryParse(oData[9], out yourInt);
-                PlayerPrefs.SetInt("pAboutOpenCount", yourInt);
+                int.TryParse(oData[9], out value);
+                PlayerPrefs.SetInt("pAboutOpenCount", value);
 
                 //===============
-                int.TryParse(oData[10], out yourInt);
-                PlayerPrefs.SetInt("pAchiveOpenCount", yourInt);
+                int.TryParse(oData[10], out value);
+                PlayerPrefs.SetInt("pAchiveOpenCount", value);
 
                 //===============
-                int.TryParse(oData[11], out yourInt);
-                PlayerPrefs.SetInt("pLeaderOpenCount", yourInt);
+                int.TryParse(oData[11], out value);
+                PlayerPrefs.SetInt("pLeaderOpenCount", value);
 
                 //===============
-                int.TryParse(oData[12], out yourInt);
-                PlayerPrefs.SetInt("pChalengOpenCount", yourInt);
+                int.TryParse(oData[12], out value);
+                PlayerPrefs.SetInt("pChalengOpenCount", value);
 
                 //===============
-                int.TryParse(oData[13], out yourInt);
-                PlayerPrefs.SetInt("pLeagueOpenCount", yourInt);
+                int.TryParse(oData[13], out value);
+                PlayerPrefs.SetInt("pLeagueOpenCount", value);
 
 
 
