@@ -25,7 +25,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J11_AnswerMarksTilesWrongWordSoundsMistakeHiddenWordFeedsBookLastAnswerWins()
+    public void AnswerMarksTilesWrongWordSoundsMistakeHiddenWordFeedsBookLastAnswerWins()
     {
         PlayerPrefs.SetInt("pcurrentCoin", 100);
         PlayerPrefs.SetInt("plastLevelOnlocked", 9);
@@ -66,7 +66,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J11_GameTypesPayTheirRewardAndSaveTheirProgress()
+    public void GameTypesPayTheirRewardAndSaveTheirProgress()
     {
         var loads = new List<string>();
         Engine.SceneBuilder = loads.Add;
@@ -93,7 +93,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J12_TileShrinksGrowsBackSlidesHomeAndAnswerCellHandsOver()
+    public void TileShrinksGrowsBackSlidesHomeAndAnswerCellHandsOver()
     {
         var s = Level();
         var t = s.tiles[5];
@@ -135,7 +135,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J12_StarBurstSpawnsStarsAndAnswerOffsetsAddUp()
+    public void StarBurstSpawnsStarsAndAnswerOffsetsAddUp()
     {
         ParticlesTrueJavab p = null;
         Engine.Build(() =>
@@ -160,7 +160,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J12_PopUpFadesClearsAndHidesAndDestoryObjHides()
+    public void PopUpFadesClearsAndHidesAndDestoryObjHides()
     {
         popUpManager pop = null;
         GameObject text = null;
@@ -194,7 +194,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J12_LightsChaseByIndexAndBackgroundFollowsArena()
+    public void LightsChaseByIndexAndBackgroundFollowsArena()
     {
         PlayerPrefs.SetInt("pArenaNum", 2);
         var off = new Sprite();
@@ -223,7 +223,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J13_WinCountersReachRewardStarsFlyAndLabelsShowTotals()
+    public void WinCountersReachRewardStarsFlyAndLabelsShowTotals()
     {
         PlayerPrefs.SetInt("pcurrentCoin", 100);
         var s = Level();
@@ -244,7 +244,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J14_HelpPageForArenaLevelAndTypeWithLetterInputOffThenOn()
+    public void HelpPageForArenaLevelAndTypeWithLetterInputOffThenOn()
     {
         gameManager gm = null;
         List<GameObject> pages = null;
@@ -282,7 +282,7 @@ public class LevelTests : EngineTest
     }
 
     [Fact]
-    public void J15_BookCountsHiddenWordsPaysWhenFullDoubleAfterVideoAndCarriesOver()
+    public void BookCountsHiddenWordsPaysWhenFullDoubleAfterVideoAndCarriesOver()
     {
         PlayerPrefs.SetInt("pcurrentCoin", 100);
         PlayerPrefs.SetInt("pHideCounters", 2);

@@ -39,7 +39,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J4_MenuStartShowsCountsNewChallengeWheelGridAndIconAd_GoToLevelPlaysGiftLevel()
+    public void MenuStartShowsCountsNewChallengeWheelGridAndIconAd_GoToLevelPlaysGiftLevel()
     {
         PlayerPrefs.SetInt("pcurrentCoin", 120);
         PlayerPrefs.SetInt("pCurrentGem", 7);
@@ -68,7 +68,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J4_SameDayGiftOpensAtTheHourAfterTheSavedOneAndTheCheckKeepsTheSavedTime()
+    public void SameDayGiftOpensAtTheHourAfterTheSavedOneAndTheCheckKeepsTheSavedTime()
     {
         foreach (int h in new[] { 3, 12, 20 })
         {
@@ -87,7 +87,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J5_EscapeShowsExiterWithAdsSecondEscapeShowsInterstitialAndQuit()
+    public void EscapeShowsExiterWithAdsSecondEscapeShowsInterstitialAndQuit()
     {
         TapsellPlus.BannerShown = false;
         var s = Menu();
@@ -115,7 +115,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J8_DailyChallengeFromLevel20PlaysTheDaysFiveLevelsFromTheMenuThenEnds()
+    public void DailyChallengeFromLevel20PlaysTheDaysFiveLevelsFromTheMenuThenEnds()
     {
         PlayerPrefs.SetInt("pgiftLevel", 19);
         var s = Menu();
@@ -140,7 +140,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J8_ChallengeButtonsOpenOneByOneAsTheirLevelsAreWonAndFromTheFirstOnANewDay()
+    public void ChallengeButtonsOpenOneByOneAsTheirLevelsAreWonAndFromTheFirstOnANewDay()
     {
         int[] day = { 150, 250, 450, 650, 800 };
         PlayerPrefs.SetString("pLevelNumberChalange", string.Join("-", day) + "-");
@@ -178,7 +178,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J9_RecordGameFromLevel40For200CoinsElseShop_ChState4AlsoRecord()
+    public void RecordGameFromLevel40For200CoinsElseShop_ChState4AlsoRecord()
     {
         PlayerPrefs.SetInt("pgiftLevel", 39);
         PlayerPrefs.SetInt("pcurrentCoin", 199);
@@ -208,7 +208,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J10_MoneyGameFromLevel50For4GemsAfterWaitingDays()
+    public void MoneyGameFromLevel50For4GemsAfterWaitingDays()
     {
         PlayerPrefs.SetInt("pCurrentGem", 3);
         PlayerPrefs.SetInt("pgiftLevel", 49);
@@ -236,7 +236,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J10_WinnerClaimMailsEncryptedCardFrom50000_TrackAndOtherApp()
+    public void WinnerClaimMailsEncryptedCardFrom50000_TrackAndOtherApp()
     {
         PlayerPrefs.SetInt("yourMoneyAmount", 49999);
         var s = Menu();
@@ -263,7 +263,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J19_WheelSpinsSlowsByPegsStopsOnFourthContactPaysGiftAndVideoRespins()
+    public void WheelSpinsSlowsByPegsStopsOnFourthContactPaysGiftAndVideoRespins()
     {
         PlayerPrefs.SetInt("pcurrentCoin", 10);
         shaker w = null;
@@ -326,7 +326,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J29_RatePanelUntilRatedByPanelOrShop_ShareGiftOnFirstLaunchOnly()
+    public void RatePanelUntilRatedByPanelOrShop_ShareGiftOnFirstLaunchOnly()
     {
         rate r = null;
         GameObject share = null;
@@ -378,7 +378,7 @@ public class MenuTests : EngineTest
     }
 
     [Fact]
-    public void J30_MenuButtonsPoseActPerTypeKeepNameAndBackLoadsMenu()
+    public void MenuButtonsPoseActPerTypeKeepNameAndBackLoadsMenu()
     {
         var b = Buttons();
         var go = b.gameObject;

@@ -69,7 +69,7 @@ public class OnlineTests : EngineTest, IDisposable
     }
 
     [Fact]
-    public void J23_RegisterLogsInSendsProgressAndAnotherDeviceGetsItBackThenLogsOut()
+    public void RegisterLogsInSendsProgressAndAnotherDeviceGetsItBackThenLogsOut()
     {
         PlayerPrefs.SetInt("pscore", 95);
         PlayerPrefs.SetInt("pcurrentCoin", 500);
@@ -116,7 +116,7 @@ public class OnlineTests : EngineTest, IDisposable
     }
 
     [Fact]
-    public void J23_TakenNameUnknownUserAndWrongPasswordLeaveThePlayerOut()
+    public void TakenNameUnknownUserAndWrongPasswordLeaveThePlayerOut()
     {
         server.Users["ann"] = new GameServer.UserRecord { userName = "ann", password = "pw", email = "a@x" };
         var l = Build();
@@ -143,7 +143,7 @@ public class OnlineTests : EngineTest, IDisposable
     }
 
     [Fact]
-    public void J24_TopPlayersInOrderLeagueCountdownEntryRankAndRewardPaidOnce()
+    public void TopPlayersInOrderLeagueCountdownEntryRankAndRewardPaidOnce()
     {
         LoggedIn(80);
         PlayerPrefs.SetInt("pscore", 300);
@@ -219,7 +219,7 @@ public class OnlineTests : EngineTest, IDisposable
     }
 
     [Fact]
-    public void J25_NewMessageShowsOnceAndOpensItsLinkGiftCodePaysOnce()
+    public void NewMessageShowsOnceAndOpensItsLinkGiftCodePaysOnce()
     {
         LoggedIn(5);
         PlayerPrefs.SetInt("pcurrentCoin", 50);

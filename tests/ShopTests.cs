@@ -39,7 +39,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J6_GridShowsChapterItemsAndEntrySpendsPassThenCoinsThenOpensShop()
+    public void GridShowsChapterItemsAndEntrySpendsPassThenCoinsThenOpensShop()
     {
         Set(("pgiftLevel", 8), ("pFreeEntryPoint", 1), ("pcurrentCoin", 25));
         var sprites = ListOf(3, i => new Sprite());
@@ -91,7 +91,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J7_CardsLockOrCompleteAndLevelButtonsAreNumberedAndLoadTheirLevel()
+    public void CardsLockOrCompleteAndLevelButtonsAreNumberedAndLoadTheirLevel()
     {
         PlayerPrefs.SetInt("plastLevelOnlocked", 15);
         var icon = new Sprite();
@@ -149,7 +149,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J16_OnlyAPaidPurchaseGrantsItsPackOnce()
+    public void OnlyAPaidPurchaseGrantsItsPackOnce()
     {
         var shop = Store(s =>
         {
@@ -182,7 +182,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J17_AdsShowAndRewardedVideoPaysFifteenCountedUp()
+    public void AdsShowAndRewardedVideoPaysFifteenCountedUp()
     {
         var shop = Store(s =>
         {
@@ -224,7 +224,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J17_RatingByStoreAndLinksAndFeedbackMailOpen()
+    public void RatingByStoreAndLinksAndFeedbackMailOpen()
     {
         var shop = Store();
         PlayerPrefs.SetInt("pStore", 1);
@@ -250,7 +250,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J18_BuyingUnlocksItemsSwitchesThemeFontAndMusicAndTooFewCoinsOpenShop()
+    public void BuyingUnlocksItemsSwitchesThemeFontAndMusicAndTooFewCoinsOpenShop()
     {
         PlayerPrefs.SetInt("pcurrentCoin", 50);
         var clips = ListOf(2, i => new AudioClip());
@@ -322,7 +322,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J20_LinkButtonsComeBackEachDayAndPayOnceThenReturnToLevelManager()
+    public void LinkButtonsComeBackEachDayAndPayOnceThenReturnToLevelManager()
     {
         PlayerPrefs.SetInt("pLastDayF", DateTime.Now.Day % 28 + 1);
         var f = FreeCoins();
@@ -374,7 +374,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J21_GiftCodePaysOnceEvenAfterRestartAndUnknownIsInvalid()
+    public void GiftCodePaysOnceEvenAfterRestartAndUnknownIsInvalid()
     {
         var g = GiftCodes();
         var sound = g.playButton.GetComponent<AudioSource>();
@@ -405,7 +405,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J22_RowsShowProgressAndReachedOnesAreClaimedOnce()
+    public void RowsShowProgressAndReachedOnesAreClaimedOnce()
     {
         Set(("pgiftLevel", 11), ("pChalengEndCount", 12), ("pSumeLetterUse", 13), ("pOneLetterUse", 14),
             ("pBuyCount", 16), ("pJoinTelegram", 1), ("pCh2HighLevel", 19), ("pcurrentCoin", 5));
@@ -450,7 +450,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J26_RemoteEventMessageAndOfferShowAndEachMessageButtonActs()
+    public void RemoteEventMessageAndOfferShowAndEachMessageButtonActs()
     {
         var end = DateTime.Now.Date.AddDays(3);
         CheshmakMe.CheshmakLib.ConfigPath = Path.Combine(Application.persistentDataPath, "remote.cfg");
@@ -505,7 +505,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J27_ScreenshotIsSavedAsPngAndSentByIntent()
+    public void ScreenshotIsSavedAsPngAndSentByIntent()
     {
         Screenshot shot = null;
         Engine.Build(() => shot = Add<Screenshot>());
@@ -519,7 +519,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J27_ShareOpensChooserWithCaptureAndOneShareAtATimeUntilFocusReturns()
+    public void ShareOpensChooserWithCaptureAndOneShareAtATimeUntilFocusReturns()
     {
         PlayerPrefs.SetInt("pStore", 1);
         Scenes level = null;
@@ -548,7 +548,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J28_ChestShowsParticlesInTurnThenCountsCoinsAndItems()
+    public void ChestShowsParticlesInTurnThenCountsCoinsAndItems()
     {
         chestManage chest = null;
         Engine.Build(() =>
@@ -579,7 +579,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J31_MouseDragMakesALineThatDrawsItsPoints()
+    public void MouseDragMakesALineThatDrawsItsPoints()
     {
         drawLineTest tool = null;
         Engine.Build(() =>
@@ -612,7 +612,7 @@ public class ShopTests : EngineTest
     }
 
     [Fact]
-    public void J32_EncryptThenDecryptGivesTheTextBack()
+    public void EncryptThenDecryptGivesTheTextBack()
     {
         foreach (var text in new[] { "kDooz", "6037991234567890 علی رضایی" })
         {

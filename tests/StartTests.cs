@@ -16,7 +16,7 @@ public class StartTests : EngineTest
     }
 
     [Fact]
-    public void J1_FirstLaunchSetsStartingPrefsThenShowsPanelAndLoadsLevelOne()
+    public void FirstLaunchSetsStartingPrefsThenShowsPanelAndLoadsLevelOne()
     {
         var back = BuildFirstScene();
         Assert.True(GameAnalyticsSDK.GameAnalytics.Initialized);
@@ -36,7 +36,7 @@ public class StartTests : EngineTest
     }
 
     [Fact]
-    public void J1_RestartKeepsPrefsFromTheFileAndGoesToLevelManagerPastLevelOne()
+    public void RestartKeepsPrefsFromTheFileAndGoesToLevelManagerPastLevelOne()
     {
         BuildFirstScene();
         Engine.Step();
@@ -51,7 +51,7 @@ public class StartTests : EngineTest
     }
 
     [Fact]
-    public void J2_MusicPlaysStopsAndSwitchesTrackBySoundStat()
+    public void MusicPlaysStopsAndSwitchesTrackBySoundStat()
     {
         PlayerPrefs.SetFloat("pSoundVolume", 0.7f);
         var clips = ListOf(2, i => new AudioClip { name = "track" + i });
@@ -84,7 +84,7 @@ public class StartTests : EngineTest
     }
 
     [Fact]
-    public void J3_LoadingDotsCycleAndSpinnerTurnsAtSpeed()
+    public void LoadingDotsCycleAndSpinnerTurnsAtSpeed()
     {
         GameObject label = null;
         loading spinner = null;
